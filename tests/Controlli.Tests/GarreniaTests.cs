@@ -44,6 +44,20 @@ namespace Controlli.Tests
             return bitmap;
         }
 
+        // the colour at the middle of a 16x14 LED with no text
+        private static int Centre(garrenia led)
+        {
+            return Painted(led).GetPixel(6, 7).ToArgb();
+        }
+
+        // a large blue text, whose glyphs hold pixels of exactly that colour
+        private static void Label(garrenia led)
+        {
+            led.Font = new Font(FontFamily.GenericSansSerif, 20);
+            led.TextColor = Color.Blue;
+            led.Text = "Led";
+        }
+
         // a BLINK LED flips on every paint: read the screen, which does not repaint it
         private static int OnScreen(garrenia led, int x, int y)
         {
@@ -55,7 +69,8 @@ namespace Controlli.Tests
             }
         }
 
-        private static int[] Column(Bitmap bitmap, int from, int to)
+        // the colours of the columns from..to-1
+        private static int[] Columns(Bitmap bitmap, int from, int to)
         {
             return Enumerable.Range(from, to - from)
                 .SelectMany(x => Enumerable.Range(0, bitmap.Height).Select(y => bitmap.GetPixel(x, y).ToArgb()))
@@ -72,9 +87,7 @@ namespace Controlli.Tests
                 garrenia led = Shown(form);
                 Assert.Equal(new Size(16, 14), Painted(led).Size);
 
-                led.Font = new Font(FontFamily.GenericSansSerif, 20);
-                led.TextColor = Color.Blue;
-                led.Text = "Led";
+                Label(led);
                 Bitmap bitmap = Painted(led);
 
                 SizeF text;
@@ -82,7 +95,7 @@ namespace Controlli.Tests
                     text = g.MeasureString("Led", led.Font);
                 Assert.True(text.Height > 12);
                 Assert.Equal(new Size((int)(16 + text.Width), (int)text.Height), led.Size);
-                Assert.Contains(Blue, Column(bitmap, 16, bitmap.Width));
+                Assert.Contains(Blue, Columns(bitmap, 16, bitmap.Width));
             }
         }
         #endregion
@@ -101,9 +114,9 @@ namespace Controlli.Tests
                 garrenia led = Shown(form);
                 led.LedColor = colour;
                 led.LedMode = garrenia.eLedMode.LED_MODE_ON;
-                Assert.Equal(Color.FromName(lit).ToArgb(), Painted(led).GetPixel(6, 7).ToArgb());
+                Assert.Equal(Color.FromName(lit).ToArgb(), Centre(led));
                 led.LedMode = garrenia.eLedMode.LED_MODE_OFF;
-                Assert.Equal(Color.FromName(unlit).ToArgb(), Painted(led).GetPixel(6, 7).ToArgb());
+                Assert.Equal(Color.FromName(unlit).ToArgb(), Centre(led));
             }
         }
 
@@ -139,10 +152,10 @@ namespace Controlli.Tests
                 led.LedMode = garrenia.eLedMode.LED_MODE_ON;
                 Pump(400);
                 Assert.Equal(garrenia.eLedMode.LED_MODE_ON, led.LedMode);
-                Assert.Equal(Red, Painted(led).GetPixel(6, 7).ToArgb());
+                Assert.Equal(Red, Centre(led));
 
                 led.LedMode = garrenia.eLedMode.LED_MODE_OFF;
-                Assert.Equal(DarkRed, Painted(led).GetPixel(6, 7).ToArgb());
+                Assert.Equal(DarkRed, Centre(led));
             }
         }
 
@@ -156,13 +169,13 @@ namespace Controlli.Tests
                 Stopwatch watch = Stopwatch.StartNew();
                 led.LedMode = garrenia.eLedMode.LED_MODE_PING;
                 Assert.Equal(garrenia.eLedMode.LED_MODE_ON, led.LedMode);
-                Assert.Equal(Red, Painted(led).GetPixel(6, 7).ToArgb());
+                Assert.Equal(Red, Centre(led));
 
                 while (led.LedMode != garrenia.eLedMode.LED_MODE_OFF && watch.ElapsedMilliseconds < 5000)
                     Application.DoEvents();
                 Assert.Equal(garrenia.eLedMode.LED_MODE_OFF, led.LedMode);
                 Assert.InRange(watch.ElapsedMilliseconds, 250, 5000);
-                Assert.Equal(DarkRed, Painted(led).GetPixel(6, 7).ToArgb());
+                Assert.Equal(DarkRed, Centre(led));
             }
         }
 
@@ -198,20 +211,18 @@ namespace Controlli.Tests
             using (Form form = new Form())
             {
                 garrenia led = Shown(form);
-                led.Font = new Font(FontFamily.GenericSansSerif, 20);
-                led.TextColor = Color.Blue;
-                led.Text = "Led";
+                Label(led);
                 Bitmap bitmap = Painted(led);
                 int centre = (led.Height - 12) / 2 + 6;
                 Assert.Equal(Red, bitmap.GetPixel(5, centre).ToArgb());
-                Assert.DoesNotContain(Blue, Column(bitmap, 0, 16));
-                Assert.Contains(Blue, Column(bitmap, 16, led.Width));
+                Assert.DoesNotContain(Blue, Columns(bitmap, 0, 16));
+                Assert.Contains(Blue, Columns(bitmap, 16, led.Width));
 
                 led.LedJustification = garrenia.eLedJustification.RIGHT;
                 bitmap = Painted(led);
                 Assert.Equal(Red, bitmap.GetPixel(led.Width - 13 + 5, centre).ToArgb());
-                Assert.Contains(Blue, Column(bitmap, 0, led.Width - 13));
-                Assert.DoesNotContain(Blue, Column(bitmap, led.Width - 13, led.Width));
+                Assert.Contains(Blue, Columns(bitmap, 0, led.Width - 13));
+                Assert.DoesNotContain(Blue, Columns(bitmap, led.Width - 13, led.Width));
             }
         }
         #endregion
