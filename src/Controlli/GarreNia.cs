@@ -166,6 +166,7 @@ namespace Norlanex.Windows.Controls
 
                     case eLedMode.LED_MODE_BLINK:
                         m_blink_on = true;
+                        m_ping_timer.Enabled = false;
                         m_blink_timer.Enabled = true;
                         break;
 

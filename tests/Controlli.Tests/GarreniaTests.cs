@@ -186,6 +186,8 @@ namespace Controlli.Tests
             {
                 garrenia led = Shown(form);
                 led.Interval = 100;
+                led.Duration = 200;
+                led.LedMode = garrenia.eLedMode.LED_MODE_PING;
                 led.LedMode = garrenia.eLedMode.LED_MODE_BLINK;
                 Pump(50);
 
@@ -200,6 +202,8 @@ namespace Controlli.Tests
                     last = now;
                 }
                 Assert.InRange(changes, 4, 15);
+                // a ping that BLINK replaced does not turn the LED off
+                Assert.Equal(garrenia.eLedMode.LED_MODE_BLINK, led.LedMode);
             }
         }
         #endregion
