@@ -13,8 +13,7 @@ namespace Norlanex.Windows.Controls.Design
 		{
 			get
 			{
-				SelectionRules rules = base.SelectionRules;
-				return rules;
+				return base.SelectionRules;
 			}
 		}
 		#endregion
