@@ -388,9 +388,9 @@ namespace Norlanex.Windows.Controls
 
                     e.Graphics.FillEllipse(stripBrush, light_rect);
                     e.Graphics.DrawEllipse(new Pen(Color.Black, 1.0F), light_rect);
-                    e.Graphics.DrawArc(new Pen(Color.Gray, 1.0F), light_rect, (float)340, (float)140);
+                    e.Graphics.DrawArc(new Pen(Color.Gray, 1.0F), light_rect, 340, 140);
                     e.Graphics.DrawEllipse(new Pen(Color.Gray, 1.0F), strip_rect);
-                    e.Graphics.DrawArc(new Pen(Color.White, 1.0F), strip_rect, (float)340, (float)140);
+                    e.Graphics.DrawArc(new Pen(Color.White, 1.0F), strip_rect, 340, 140);
                     e.Graphics.DrawLine(linePen, draw_x + 5, draw_y + 3, draw_x + 6, draw_y + 3);
                     e.Graphics.DrawLine(linePen, draw_x + 5, draw_y + 3, draw_x + 3, draw_y + 5);
                     e.Graphics.DrawLine(linePen, draw_x + 3, draw_y + 5, draw_x + 3, draw_y + 6);
