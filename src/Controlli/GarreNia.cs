@@ -429,9 +429,9 @@ namespace Norlanex.Windows.Controls
                     Height_led = 10;
 
                     // set the drawing rectangle
-                    Rectangle rectangle1 = new Rectangle(draw_x, draw_y, Width_led, Height_led);
+                    Rectangle square_rect = new Rectangle(draw_x, draw_y, Width_led, Height_led);
                     // filling
-                    e.Graphics.FillRectangle(stripBrush, rectangle1);
+                    e.Graphics.FillRectangle(stripBrush, square_rect);
 
                     // boundary
                     e.Graphics.DrawLine(new Pen(Color.Black, 1.0F), draw_x, draw_y + Height_led, draw_x, draw_y);
